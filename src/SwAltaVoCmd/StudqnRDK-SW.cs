@@ -1,10 +1,8 @@
 using System.Windows.Forms;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
-using SolidWorks.Interop.swcommands;
-using SolidWorksTools;
-using SolidWorksTools.File;
 using ToolsRoboDKSW;
+using SwRoboDKCmd;
 
 namespace SwAltaVoCmd
 {
@@ -19,6 +17,20 @@ namespace SwAltaVoCmd
         {
             // Runs after the base constructor; the cast throws if document is not a part document.
             doc = (PartDoc)document;
+        }
+
+        public override bool AttachEventHandlers()
+        {
+            doc.DestroyNotify += new DPartDocEvents_DestroyNotifyEventHandler(OnDestroy);
+            doc.NewSelectionNotify += new DPartDocEvents_NewSelectionNotifyEventHandler(OnNewSelection);
+            return base.AttachEventHandlers();
+        }
+
+        public override bool DetachEventHandlers()
+        {
+            doc.DestroyNotify -= new DPartDocEvents_DestroyNotifyEventHandler(OnDestroy);
+            doc.NewSelectionNotify -= new DPartDocEvents_NewSelectionNotifyEventHandler(OnNewSelection);
+            return base.DetachEventHandlers();
         }
 
         /// <summary>
@@ -49,6 +61,20 @@ namespace SwAltaVoCmd
         {
             // The cast throws if document is not a drawing document.
             doc = (DrawingDoc)document;
+        }
+
+        public override bool AttachEventHandlers()
+        {
+            doc.DestroyNotify += new DDrawingDocEvents_DestroyNotifyEventHandler(OnDestroy);
+            doc.NewSelectionNotify += new DDrawingDocEvents_NewSelectionNotifyEventHandler(OnNewSelection);
+            return base.AttachEventHandlers();
+        }
+
+        public override bool DetachEventHandlers()
+        {
+            doc.DestroyNotify -= new DDrawingDocEvents_DestroyNotifyEventHandler(OnDestroy);
+            doc.NewSelectionNotify -= new DDrawingDocEvents_NewSelectionNotifyEventHandler(OnNewSelection);
+            return base.DetachEventHandlers();
         }
 
         public int OnDestroy()
@@ -95,6 +121,7 @@ namespace SwAltaVoCmd
             {
                 return 0;
             }
+            parent.DetachModelViewEventHandler(mView);
             return 0;
         }
 

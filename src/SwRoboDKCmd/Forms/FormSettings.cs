@@ -292,7 +292,7 @@ namespace SwRoboDKCmd.Forms
                 RoboDK RDK = new RoboDK("localhost", false, OPTS.RDK_COM, OPTS.RDK_ARGS, "");
                 if (!RDK.Connected())
                 {
-                    menuBar.Text = "Problems starting RoboDK";
+                    menuBarStrip.Text = "Problems starting RoboDK";
                     return;
                 }
                 // The file is only added when the open station path does not contain the chosen
