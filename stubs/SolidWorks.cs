@@ -79,6 +79,8 @@ namespace SolidWorks.Interop.swpublished
 
 namespace SolidWorks.Interop.sldworks
 {
+    // The stand-in never raises NewSelectionNotify or RepaintNotify; the add-in only hooks them.
+#pragma warning disable 67
     public delegate int DSldWorksEvents_DocumentLoadNotify2EventHandler(string docTitle, string docPath);
     public delegate int DPartDocEvents_DestroyNotifyEventHandler();
     public delegate int DPartDocEvents_NewSelectionNotifyEventHandler();
@@ -405,4 +407,5 @@ namespace SolidWorks.Interop.sldworks
             return "filters " + string.Join(",", filters);
         }
     }
+#pragma warning restore 67
 }
