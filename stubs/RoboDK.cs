@@ -1,6 +1,6 @@
 // Stand-in for the RoboDK client (RoboDk.API): the robot simulator does not run here, so this
 // keeps one running station per port inside this process, for its whole life, and prints one
-// line for each thing the simulator is asked to do.
+// line for each thing the simulator is asked to do, closing a connection included.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -25,6 +25,11 @@ namespace RoboDk.API
         static readonly Dictionary<int, string> stations = new Dictionary<int, string>();
 
         readonly int port;
+
+        /// <summary>
+        /// Set once Disconnect has closed this connection.
+        /// </summary>
+        bool closed;
 
         /// <summary>
         /// The simulator's process where this connection started it; null where it attached to a
@@ -57,7 +62,16 @@ namespace RoboDk.API
 
         public bool Connected()
         {
-            return port >= 1 && port <= 65535;
+            return !closed && port >= 1 && port <= 65535;
+        }
+
+        /// <summary>
+        /// Closes this connection; the simulator and its station go on running.
+        /// </summary>
+        public void Disconnect()
+        {
+            closed = true;
+            Console.WriteLine("RoboDK: disconnected from port " + port);
         }
 
         /// <summary>
