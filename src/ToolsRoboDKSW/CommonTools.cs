@@ -11,7 +11,8 @@ namespace ToolsRoboDKSW
 
         /// <summary>
         /// Starts RoboDK on this machine with the options' port and startup arguments, or attaches
-        /// to the instance already running on that port. On failure it fills msg and returns null.
+        /// to the instance already running on that port. On failure it closes the connection, fills
+        /// msg and returns null.
         /// percent tells how far it got: 0 before asking, 50 once asked, 100 when connected.
         /// </summary>
         public static RoboDK new_RoboDK(Options opts, ref double percent, ref string msg)
@@ -25,6 +26,7 @@ namespace ToolsRoboDKSW
             if (!RDK.Connected())
             {
                 msg = "Could not start RoboDK on port " + opts.RDK_COM;
+                RDK.Disconnect();
                 return null;
             }
             percent = 100.0;

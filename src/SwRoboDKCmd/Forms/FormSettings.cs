@@ -156,6 +156,7 @@ namespace SwRoboDKCmd.Forms
             {
                 menuBarStrip.Text = "RoboDK started. License: " + RDK.License();
             }
+            RDK.Disconnect();
         }
 
         private void btnOpenFile_Click(Object sender, System.EventArgs e)
@@ -293,6 +294,7 @@ namespace SwRoboDKCmd.Forms
                 if (!RDK.Connected())
                 {
                     menuBarStrip.Text = "Problems starting RoboDK";
+                    RDK.Disconnect();
                     return;
                 }
                 // The file is only added when the open station path does not contain the chosen
@@ -302,6 +304,7 @@ namespace SwRoboDKCmd.Forms
                     RDK.AddFile(rdk_file, null);
                     RDK.ShowRoboDK();
                 }
+                RDK.Disconnect();
             }
         }
 

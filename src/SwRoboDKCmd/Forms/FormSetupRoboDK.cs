@@ -46,9 +46,11 @@ namespace SwRoboDKCmd.Forms
             if (RDK.getParam("FILE_OPENSTATION") != rdk_file && RDK.AddFile(rdk_file, null) == null)
             {
                 menuBarStrip.Text = "Could not load " + rdk_file;
+                RDK.Disconnect();
                 return;
             }
             RDK.ShowRoboDK();
+            RDK.Disconnect();
             OPTS.NameRDK = rdk_file;
             menuBarStrip.Text = "Project loaded: " + rdk_file;
         }
