@@ -98,7 +98,7 @@ namespace SwAltaVoCmd
     {
         ISldWorks iSwApp;
         SwAddin userAddin;
-        SolidWorks.Interop.sldworks.ModelView mView;
+        ModelView mView;
         DocumentEventHandler parent;
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace SwRoboDKCmd.Forms
             // range is -1..1000000, and -1 stands for the default port.
             numPort.Value = OPTS.RDK_COM;
             txtRDK_ARGS.Text = OPTS.RDK_ARGS;
-            chkSWTemplate.Checked = OPTS.RDK_SWDefaults;;
+            chkSWTemplate.Checked = OPTS.RDK_SWDefaults;
             // The enum value is used as the list index, so the cmbUpdate items must keep the same
             // order as StatusUpdate. An index above 4 throws.
             cmbUpdate.SelectedIndex = (int)OPTS.UpdateLevel;
@@ -114,14 +114,14 @@ namespace SwRoboDKCmd.Forms
             numNormalsToleranceMM.Value = (decimal)OPTS.NormalCalcToleranceMM;
             // UNSET enables both the curve and polyline groups. A FROM_CURVE or NO_SKETCH
             // component disables the object export group instead.
-            groupCurve.Enabled = (OPTS.Type == CompType.FROM_CURVE || (int)OPTS.Type == (int)CompType.NO_SKETCH || OPTS.Type == CompType.UNSET);
+            groupCurve.Enabled = (OPTS.Type == CompType.FROM_CURVE || OPTS.Type == CompType.NO_SKETCH || OPTS.Type == CompType.UNSET);
             groupPolyline.Enabled = (OPTS.Type == CompType.FROM_CURVE || OPTS.Type == CompType.UNSET);
             cmbExportFormat.Text = OPTS.ExportFormat;
             chkMapTopAsZ.Checked = OPTS.MapTopAsZ;
             // cmbDisplayObjectCurves has three items, so the index must be -1..2.
             cmbDisplayObjectCurves.SelectedIndex = OPTS.ShowObjectCurves;
             chkObjOverride.Checked = OPTS.ObjectOverride;
-            groupObjectExport.Enabled = (OPTS.Type != CompType.FROM_CURVE && (int)OPTS.Type != (int)CompType.NO_SKETCH);
+            groupObjectExport.Enabled = (OPTS.Type != CompType.FROM_CURVE && OPTS.Type != CompType.NO_SKETCH);
         }
 
         /// <summary>
