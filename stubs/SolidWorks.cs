@@ -55,6 +55,28 @@ namespace SolidWorks.Interop.swconst
         swControlOptions_Enabled = 2,
         swControlOptions_SmallGapAbove = 4,
     }
+
+    public enum swPropertyManagerPageOptions_e
+    {
+        swPropertyManagerOptions_OkayButton = 1,
+        swPropertyManagerOptions_CancelButton = 2,
+    }
+
+    public enum swSelectType_e
+    {
+        swSelEDGES = 1,
+        swSelFACES = 2,
+        swSelVERTICES = 3,
+        swSelDATUMPOINTS = 6,
+        swSelSKETCHPOINTS = 11,
+        swSelREFCURVES = 23,
+        swSelEXTSKETCHSEGS = 24,
+        swSelEXTSKETCHPOINTS = 25,
+        swSelHELIX = 26,
+        swSelPOINTREFS = 41,
+        swSelREFEDGES = 51,
+        swSelMIDPOINTS = 59,
+    }
 }
 
 namespace SolidWorks.Interop.swpublished

@@ -46,7 +46,7 @@ namespace SwRoboDKCmd
         protected void CreatePropertyManagerPage()
         {
             int errors = -1;
-            int options = 3;
+            int options = (int)(swPropertyManagerPageOptions_e.swPropertyManagerOptions_OkayButton | swPropertyManagerPageOptions_e.swPropertyManagerOptions_CancelButton);
 
             // The handler is created before the page because CreatePropertyManagerPage takes it as
             // the page's callback object.
@@ -114,12 +114,12 @@ namespace SwRoboDKCmd
             {
                 // Integer selection-type codes accepted by the box until Show replaces them with
                 // the filter list for the chosen command.
-                int[] setDirectionCalloutID = new int[4]{11, 25, 2, 59};
+                int[] selectionFilter = new int[4]{(int)swSelectType_e.swSelSKETCHPOINTS, (int)swSelectType_e.swSelEXTSKETCHPOINTS, (int)swSelectType_e.swSelFACES, (int)swSelectType_e.swSelMIDPOINTS};
 
                 //Set up the selection box
                 this.selectionBox.Height = 100; //Make the  selection box bigger so that it is visible.
 
-                this.selectionBox.SetSelectionFilters(setDirectionCalloutID);
+                this.selectionBox.SetSelectionFilters(selectionFilter);
 
             }
         }
@@ -142,18 +142,18 @@ namespace SwRoboDKCmd
                 // Array length must equal the number of assigned entries, because unassigned slots
                 // stay 0 and would be passed on as a filter code.
                 int[] selectionFilter = new int[12];
-                selectionFilter[0] = 11;
-                selectionFilter[1] = 25;
-                selectionFilter[2] = 6;
-                selectionFilter[3] = 3;
-                selectionFilter[4] = 1;
-                selectionFilter[5] = 51;
-                selectionFilter[6] = 23;
-                selectionFilter[7] = 24;
-                selectionFilter[8] = 26;
-                selectionFilter[9] = 2;
-                selectionFilter[10] = 41;
-                selectionFilter[11] = 59;
+                selectionFilter[0] = (int)swSelectType_e.swSelSKETCHPOINTS;
+                selectionFilter[1] = (int)swSelectType_e.swSelEXTSKETCHPOINTS;
+                selectionFilter[2] = (int)swSelectType_e.swSelDATUMPOINTS;
+                selectionFilter[3] = (int)swSelectType_e.swSelVERTICES;
+                selectionFilter[4] = (int)swSelectType_e.swSelEDGES;
+                selectionFilter[5] = (int)swSelectType_e.swSelREFEDGES;
+                selectionFilter[6] = (int)swSelectType_e.swSelREFCURVES;
+                selectionFilter[7] = (int)swSelectType_e.swSelEXTSKETCHSEGS;
+                selectionFilter[8] = (int)swSelectType_e.swSelHELIX;
+                selectionFilter[9] = (int)swSelectType_e.swSelFACES;
+                selectionFilter[10] = (int)swSelectType_e.swSelPOINTREFS;
+                selectionFilter[11] = (int)swSelectType_e.swSelMIDPOINTS;
 
                 if (this.selectionBox != null)
                     this.selectionBox.SetSelectionFilters(selectionFilter);
@@ -167,13 +167,13 @@ namespace SwRoboDKCmd
                 // surfaces can be picked for normals alongside points.
                 int[] selectionFilter = new int[7];
 
-                selectionFilter[0] = 11;
-                selectionFilter[1] = 25;
-                selectionFilter[2] = 6;
-                selectionFilter[3] = 41;
-                selectionFilter[4] = 59;
-                selectionFilter[5] = 3;
-                selectionFilter[6] = 2;
+                selectionFilter[0] = (int)swSelectType_e.swSelSKETCHPOINTS;
+                selectionFilter[1] = (int)swSelectType_e.swSelEXTSKETCHPOINTS;
+                selectionFilter[2] = (int)swSelectType_e.swSelDATUMPOINTS;
+                selectionFilter[3] = (int)swSelectType_e.swSelPOINTREFS;
+                selectionFilter[4] = (int)swSelectType_e.swSelMIDPOINTS;
+                selectionFilter[5] = (int)swSelectType_e.swSelVERTICES;
+                selectionFilter[6] = (int)swSelectType_e.swSelFACES;
 
                 if (this.selectionBox != null)
                     this.selectionBox.SetSelectionFilters(selectionFilter);
@@ -186,12 +186,12 @@ namespace SwRoboDKCmd
                 // Six entries, all of which also appear in the Auto Setup list.
                 int[] selectionFilter = new int[6];
 
-                selectionFilter[0] = 1;
-                selectionFilter[1] = 51;
-                selectionFilter[2] = 23;
-                selectionFilter[3] = 26;
-                selectionFilter[4] = 24;
-                selectionFilter[5] = 2;
+                selectionFilter[0] = (int)swSelectType_e.swSelEDGES;
+                selectionFilter[1] = (int)swSelectType_e.swSelREFEDGES;
+                selectionFilter[2] = (int)swSelectType_e.swSelREFCURVES;
+                selectionFilter[3] = (int)swSelectType_e.swSelHELIX;
+                selectionFilter[4] = (int)swSelectType_e.swSelEXTSKETCHSEGS;
+                selectionFilter[5] = (int)swSelectType_e.swSelFACES;
 
                 if (this.selectionBox != null)
                     this.selectionBox.SetSelectionFilters(selectionFilter);
