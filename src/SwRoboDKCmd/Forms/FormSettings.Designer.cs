@@ -52,7 +52,7 @@ namespace SwRoboDKCmd.Forms
             this.lblToleranceMM = new System.Windows.Forms.Label();
             this.groupObjectExport = new System.Windows.Forms.GroupBox();
             this.cmbDisplayObjectCurves = new System.Windows.Forms.ComboBox();
-            this.label1 = new System.Windows.Forms.Label();
+            this.lblDisplayObjectCurves = new System.Windows.Forms.Label();
             this.chkMapTopAsZ = new System.Windows.Forms.CheckBox();
             this.lblExportFormat = new System.Windows.Forms.Label();
             this.cmbExportFormat = new System.Windows.Forms.ComboBox();
@@ -492,7 +492,7 @@ namespace SwRoboDKCmd.Forms
             // groupObjectExport
             // 
             this.groupObjectExport.Controls.Add(this.cmbDisplayObjectCurves);
-            this.groupObjectExport.Controls.Add(this.label1);
+            this.groupObjectExport.Controls.Add(this.lblDisplayObjectCurves);
             this.groupObjectExport.Controls.Add(this.chkMapTopAsZ);
             this.groupObjectExport.Controls.Add(this.lblExportFormat);
             this.groupObjectExport.Controls.Add(this.cmbExportFormat);
@@ -519,14 +519,14 @@ namespace SwRoboDKCmd.Forms
             this.cmbDisplayObjectCurves.TabIndex = 19;
             this.cmbDisplayObjectCurves.SelectedIndexChanged += new System.EventHandler(this.cmbDisplayObjectCurves_SelectedIndexChanged);
             // 
-            // label1
+            // lblDisplayObjectCurves
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(6, 52);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(121, 13);
-            this.label1.TabIndex = 18;
-            this.label1.Text = "Display all object curves";
+            this.lblDisplayObjectCurves.AutoSize = true;
+            this.lblDisplayObjectCurves.Location = new System.Drawing.Point(6, 52);
+            this.lblDisplayObjectCurves.Name = "lblDisplayObjectCurves";
+            this.lblDisplayObjectCurves.Size = new System.Drawing.Size(121, 13);
+            this.lblDisplayObjectCurves.TabIndex = 18;
+            this.lblDisplayObjectCurves.Text = "Display all object curves";
             // 
             // chkMapTopAsZ
             // 
@@ -747,7 +747,7 @@ namespace SwRoboDKCmd.Forms
         private System.Windows.Forms.ComboBox cmbExportFormat;
         private System.Windows.Forms.CheckBox chkMapTopAsZ;
         private System.Windows.Forms.ComboBox cmbDisplayObjectCurves;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label lblDisplayObjectCurves;
         private System.Windows.Forms.NumericUpDown numNormalsToleranceMM;
         private System.Windows.Forms.Label lblNormalsDistance;
     }
